@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public class ObjectUtil {
+public static class ObjectUtil {
 	/* Recursively looks for a child of a container by name
 	 * */
-	public static Transform GetChildByName(Transform rootNode, string childName) {
+	public static Transform GetChildByName(this Transform rootNode, string childName) {
 		// Depth-first search in child order that returns the first match or null. rootNode itself
 		// is never compared.
 		Transform tResult = null;
