@@ -75,8 +75,6 @@ public class GameDirector : MonoBehaviour
 			Transform passengerTr = passengersParentTr.GetChildByName("Passenger" + i);
 			Passenger passenger = passengerTr.GetComponent<Passenger>();
 			passenger.PassengerRequestStandingSpotEvent += OnPassengerRequestStandingSpotEvent;
-			// Passenger.Start also sets IsMurderer to false. The Start order across objects
-			// therefore decides which value stays.
 			passenger.IsMurderer = (i == _murdererIndex);
 
 			_allPassengers.Add(passenger);

@@ -46,7 +46,6 @@ public class Passenger : MonoBehaviour
 	{
 		_currentState = STANDING;
 		_timeUntilNextState = Random.Range(1f, 4f);
-		this.IsMurderer = false;
 
 		// cache stuff
 		_transformRef = this.gameObject.transform;

@@ -36,9 +36,9 @@ public class PlayerCharacter : MonoBehaviour
 
 		this.IsAccusing = false;
 
-		// start stuff
-		_leftCarBound = 0f;
-		_rightCarBound = 0f;
+		// start stuff: the bounds of car 0, where the detective starts
+		_leftCarBound = TrainBounds.START_POS - TrainBounds.TRANSITION_BUFFER;
+		_rightCarBound = TrainBounds.START_POS + TrainBounds.WIDTH_PER_CAR + TrainBounds.TRANSITION_BUFFER;
 	}
 
 	// Update is called once per frame
