@@ -36,17 +36,17 @@ public class ColorUtil {
 		int result = Mathf.Max(0, kuler % 360);
 		
 		if(kuler <= 60) {
-			result = Map(result,  0,  60,  0,  35);
+			result = Map(kuler,  0,  60,  0,  35);
 		} else if(kuler <= 120) {
-			result = Map(result, 60, 120, 35,  60);
+			result = Map(kuler, 60, 120, 35,  60);
 		} else if(kuler <= 180) {
-			result = Map(result, 120,180, 60, 135);
+			result = Map(kuler, 120,180, 60, 135);
 		} else if(kuler <= 240) {
-			result = Map(result, 180,240,135, 225);
+			result = Map(kuler, 180,240,135, 225);
 		} else if(kuler <= 300) {
-			result = Map(result, 240,300,225, 275);
+			result = Map(kuler, 240,300,225, 275);
 		} else if(kuler <= 360) {
-			result = Map(result, 300,360,275, 360);
+			result = Map(kuler, 300,360,275, 360);
 		}
 		
 		return result;

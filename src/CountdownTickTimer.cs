@@ -21,9 +21,12 @@ public class CountdownTickTimer : TickTimer {
 		//run internal update procedure
 		base.Update(deltaTime);
 
-		// Runs even while paused. Only completion is gated on IsPlaying.
+		// A paused timer does not count down, as in TickTimer.Update.
+		if(IsPlaying == false) {
+			return;
+		}
 		TimeLeft -= deltaTime;
-		if(IsPlaying == true && TimeLeft <= 0.0f) {
+		if(TimeLeft <= 0.0f) {
 			// Paused before notifying, so complete handlers see IsPlaying false.
 			Pause();
 			//notify listeners that the timer has exhausted

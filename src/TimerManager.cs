@@ -93,8 +93,8 @@ public class TimerManager : MonoBehaviour {
 
 	//removes a timer
 	public void RemoveTimer(TickTimer timer) {
-		//make sure we are actually tracking this timer
-		if(_timers.Remove(timer) == true) {
+		//make sure we are actually tracking this timer, and that it was given handlers
+		if(_timers.Remove(timer) == true && _eventHandlers.ContainsKey(timer)) {
 			//remove all event handlers
 			foreach(string eventType in _eventHandlers[timer].Keys) {
 				if(eventType == TickTimerEvent.UPDATE) {

@@ -55,6 +55,16 @@ public class TimerTests
 		Play.Frames(60);
 		Assert.Equal((72, 1, 2), (updates, ticks, completes));
 
+		// a paused countdown does not run down
+		CountdownTickTimer countdown = new CountdownTickTimer(1f, 0);
+		manager.AddTimer(countdown, null, null, (s, e) => completes ++, false);
+		countdown.Pause();
+		Play.Frames(120);
+		countdown.Resume();
+		Play.Frames(1);
+		Assert.Equal(2, completes);
+		Assert.InRange(countdown.TimeLeft, 0.98f, 0.99f);
+
 		// pause and resume of one timer and of all
 		int tickerUpdates = 0;
 		TickTimer ticker = manager.AddTimer(new TickTimer(), (s, e) => tickerUpdates ++, null, null, false);
@@ -70,6 +80,14 @@ public class TimerTests
 		manager.RemoveTimer(ticker);
 		Play.Frames(5);
 		Assert.Equal(5, tickerUpdates);
+
+		// a timer with no handlers is removed, by hand or with its manager
+		TickTimer bare = manager.AddTimer(new TickTimer(), null, null, null, false);
+		manager.RemoveTimer(bare);
+		Play.Frames(1);
+		Assert.Equal(0f, bare.TimeElapsed);
+		manager.AddTimer(bare, null, null, null, false);
+		Engine.Reset();
 	}
 }
 
@@ -86,7 +104,8 @@ public class ColorTests
 
 		Assert.Equal(51, ColorUtil.HueToKuler(30));
 		Assert.Equal(96, ColorUtil.HueToKuler(50));
-		for (int hue = 0; hue < 360; hue ++)
+		Assert.Equal(360, ColorUtil.kulerToHue(360));
+		for (int hue = 0; hue <= 360; hue ++)
 		{
 			Assert.InRange(ColorUtil.kulerToHue(ColorUtil.HueToKuler(hue)) - hue, -1, 1);
 		}
