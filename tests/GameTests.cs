@@ -129,7 +129,7 @@ public class GameTests
 		// the murderer is never killed, so it can be followed
 		Passenger walker = Passengers().Single(passenger => passenger.IsMurderer);
 		int frames = 0;
-		while (Animation(walker) != "Walk2")
+		while (Animation(walker) != "Walk2" && frames < 300)
 		{
 			Play.Frames(1);
 			frames ++;
