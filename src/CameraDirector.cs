@@ -39,6 +39,10 @@ public class CameraDirector : MonoBehaviour
 	{
 		_recentMurderCarIndex = carIndex;
 
+		// Only the arrow toward the latest murder shows.
+		_murderAlertLeft.SetActive(false);
+		_murderAlertRight.SetActive(false);
+
 		// No arrow is shown when the murder is in the player's own car.
 		if (_recentMurderCarIndex - _playerCharacterRef.CurrentCarIndex < 0)
 		{

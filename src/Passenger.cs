@@ -156,7 +156,7 @@ public class Passenger : MonoBehaviour
 			// near the car ends.
 			float xOffset = (carCenter - _transformRef.position.x) * 0.15f;
 
-			_speechBubble.transform.localPosition = new Vector3(xOffset, _speechBubble.transform.position.y, _speechBubble.transform.position.z);
+			_speechBubble.transform.localPosition = new Vector3(xOffset, _speechBubble.transform.localPosition.y, _speechBubble.transform.localPosition.z);
 
 			_timeToShowSpeechBubble -= Time.deltaTime;
 			if (_timeToShowSpeechBubble <= 0f)

@@ -70,13 +70,12 @@ public class TimerManager : MonoBehaviour {
 			if(OnCompleteHandler != null) {
 				eventHandlers.Add(TickTimerEvent.COMPLETE, OnCompleteHandler);
 				timer.OnComplete += OnCompleteHandler;
-				//add own auto remove handler
-				timer.OnComplete += OnTimerComplete;
 			}
 			_eventHandlers.Add(timer, eventHandlers);
 		}
 
-		//the timer removes itself internally, doesn't need to be handled by us
+		//add own auto remove handler, which removes the timer after its last loop if AutoRemove is set
+		timer.OnComplete += OnTimerComplete;
 		timer.AutoRemove = autoRemove;
 
 		return timer;
@@ -93,6 +92,8 @@ public class TimerManager : MonoBehaviour {
 
 	//removes a timer
 	public void RemoveTimer(TickTimer timer) {
+		//remove own auto remove handler
+		timer.OnComplete -= OnTimerComplete;
 		//make sure we are actually tracking this timer, and that it was given handlers
 		if(_timers.Remove(timer) == true && _eventHandlers.ContainsKey(timer)) {
 			//remove all event handlers
@@ -103,8 +104,6 @@ public class TimerManager : MonoBehaviour {
 					timer.OnTick -= _eventHandlers[timer][eventType];
 				} else if(eventType == TickTimerEvent.COMPLETE) {
 					timer.OnComplete -= _eventHandlers[timer][eventType];
-					//remove own auto remove handler
-					timer.OnComplete -= OnTimerComplete;
 				}
 			}
 			_eventHandlers.Remove(timer);

@@ -183,6 +183,11 @@ public class GameTests
 		Assert.True(talker.IsAlive && talker.CurrentCarIndex == 2 && talker != murderer);
 		Assert.Contains(Said(talker), new[] { traits.hat, traits.hair, traits.shirt, traits.pants, traits.gender });
 
+		// the bubble keeps its height above a witness standing higher up
+		talker.transform.position += new Vector3(0f, 1f, 0f);
+		Play.Frames(2);
+		Assert.Equal(2.5f, talker.transform.GetChildByName("SpeechBubble(Clone)").position.y - talker.transform.position.y, 3);
+
 		// the hint shows 16 s; the next murder waits 25 - 3 = 22 s
 		int frames = 0;
 		for (; passengers.Count(passenger => !passenger.IsAlive) == 1 && frames < 2000; frames ++)
