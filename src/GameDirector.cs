@@ -115,10 +115,9 @@ public class GameDirector : MonoBehaviour
 		// hold.
 		if (_timeUntilMurder <= 0f && _playerRef.CurrentCarIndex != _allPassengers[_murdererIndex].CurrentCarIndex)
 		{
-			// This is the centre of the murderer's car, not the player's. For car 1 it is -8 + 17
-			// + 8.5 = 17.5.
-			float playerCarCenter = TrainBounds.START_POS + (_allPassengers[_murdererIndex].CurrentCarIndex * TrainBounds.WIDTH_PER_CAR) + (TrainBounds.WIDTH_PER_CAR * 0.5f);
-			float dist = Mathf.Abs(_allPassengers[_murdererIndex].transform.position.x - playerCarCenter);
+			// For car 1 the centre is -8 + 17 + 8.5 = 17.5.
+			float murdererCarCenter = TrainBounds.START_POS + (_allPassengers[_murdererIndex].CurrentCarIndex * TrainBounds.WIDTH_PER_CAR) + (TrainBounds.WIDTH_PER_CAR * 0.5f);
+			float dist = Mathf.Abs(_allPassengers[_murdererIndex].transform.position.x - murdererCarCenter);
 
 			// The murderer must be within 5.95 units of the car centre, away from the doorways.
 			if (dist < (TrainBounds.WIDTH_PER_CAR * 0.35f))
