@@ -112,19 +112,19 @@ public class TimerManager : MonoBehaviour {
 
 	//start playback
 	public void Resume() {
-		ResumeAllTimers(true);
+		SetAllTimersPlaying(true);
 	}
 
 	//stop playback
 	public void Pause() {
-		ResumeAllTimers(false);
+		SetAllTimersPlaying(false);
 	}
 
 	/// <summary>
 	/// Overrides every timer's own IsPlaying, so Resume also restarts timers that were paused one
 	/// by one.
 	/// </summary>
-	private void ResumeAllTimers(bool isPlaying) {
+	private void SetAllTimersPlaying(bool isPlaying) {
 		IsPlaying = isPlaying;
 
 		//update all timers
