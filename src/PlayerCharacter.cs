@@ -83,7 +83,7 @@ public class PlayerCharacter : MonoBehaviour
 			switchToCar(CurrentCarIndex + 1);
 		}
 
-		// rottens a innocent!
+		// accuses a suspect
 		if (GamepadInput.GamePad.GetButtonUp(GamepadInput.GamePad.Button.A, GamepadInput.GamePad.Index.One))
 		{
 			AccuseASuspect();
